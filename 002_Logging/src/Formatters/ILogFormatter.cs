@@ -1,0 +1,6 @@
+namespace Logging.Formatters;
+
+public interface ILogFormatter
+{
+    string Format(string logLevel, string message);
+}
