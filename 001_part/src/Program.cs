@@ -16,7 +16,7 @@ internal class Program
     private static void Main(string[] args)
     {
         FileAuditor fileAuditor = new(
-            new HttpFileService("https://download.game-host.example", new GzipService())
+            new HttpFileService(Environment.GetEnvironmentVariable("DOWNLOAD_HOST") ?? "https://download.game-host.example", new GzipService())
         );
 
         if (fileAuditor.Platform[0] == 'o')
