@@ -10,12 +10,12 @@ public class SysLogFormatter : ILogFormatter
         string processId = Process.GetCurrentProcess().Id.ToString();
         string msgId = GetMessageId(logLevel);
 
-        string process = Environment.MachineName;
+        string hostName = Environment.MachineName;
         string appName = AppDomain.CurrentDomain.FriendlyName;
         string structuredData = "-";
 
         // RFC 5424: <PRI>VERSION TIMESTAMP HOSTNAME APP-NAME PROCID MSGID STRUCTURED-DATA MSG
-        return $"<{GetSyslogSeverity(logLevel)}>1 {DateTime.UtcNow:yyyy-MM-ddTHH:mm:ss.ffffffZ} {process} {appName} {processId} {msgId} {structuredData} {message}";
+        return $"<{GetSyslogSeverity(logLevel)}>1 {DateTime.UtcNow:yyyy-MM-ddTHH:mm:ss.ffffffZ} {hostName} {appName} {processId} {msgId} {structuredData} {message}";
     }
 
     private int GetSyslogSeverity(string logLevel)
