@@ -27,7 +27,7 @@ internal class Program
         }
 
         string rootDirectory = Directory.GetCurrentDirectory();
-        string updateMetaPath = $"Launcher/{fileAuditor.Platform}" + ".json";
+        string updateMetaPath = $"Launcher/{fileAuditor.Platform}.json";
 
         fileAuditor.ValidateChecksums(rootDirectory, updateMetaPath);
         fileAuditor.ProcessDiscrepancies(rootDirectory, $"Launcher/{fileAuditor.Platform}");
@@ -48,7 +48,7 @@ internal class Program
                 break;
         }
 
-        Logger.Information($"Press any key...");
+        Logger.Information("Press any key...");
         Console.ReadKey();
     }
 }
